@@ -37,6 +37,14 @@ public class PlantTests
     [Fact]
     public void PlantInitShowsPhaseModelAndAimsCamera()
     {
+        // Before any plant: no error, and a drag leaves the camera where it is.
+        var err = new System.IO.StringWriter();
+        Console.SetError(err);
+        Host.BuildScene();
+        Drag();
+        Assert.Equal("", err.ToString());
+        Assert.Equal(new Vector3(0, 6, -13), Cam);
+
         Init();
         Assert.Equal("flower2(Clone)", Plant.name);
         Assert.Single(Scene.objects, g => g.tag == "Player");

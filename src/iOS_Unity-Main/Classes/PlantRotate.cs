@@ -33,6 +33,10 @@ public class PlantRotate : MonoBehaviour
         if (flower == null)
         {
             SetPlant();
+            if (flower == null)
+            {
+                return;
+            }
         }
 
         if (Input.touchCount == 1)
@@ -150,6 +154,10 @@ public class PlantRotate : MonoBehaviour
     void SetPlant()
     {
         flower = GameObject.FindWithTag("Player");
+        if (flower == null)
+        {
+            return;
+        }
         horizontal = 0;
         vertical = 25;
         dist = ( transform.position-flower.transform.position ).magnitude;
