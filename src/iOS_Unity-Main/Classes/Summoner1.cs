@@ -23,41 +23,41 @@ public class Summoner1 : MonoBehaviour
     void SetCurrentModel(string msg)
     {
         int i = int.Parse(msg);
-        var destroy = GameObject.FindGameObjectWithTag("Player");
-        var excuse = GameObject.Find("Main Camera");
-        excuse.SendMessage("SetNullPlant");
+        var oldModel = GameObject.FindGameObjectWithTag("Player");
+        var mainCamera = GameObject.Find("Main Camera");
+        mainCamera.SendMessage("SetNullPlant");
 
         switch (i)
         {
             case 1:
                 
-                if(destroy != null)
+                if(oldModel != null)
                 {
-                    Destroy(destroy);
+                    Destroy(oldModel);
                 }
                 GameObject.Instantiate(phase1, new Vector3(0, 0, 0), Quaternion.Euler(-90, 0, 150));
                 break;
             case 2:
 
-                if (destroy != null)
+                if (oldModel != null)
                 {
-                    Destroy(destroy);
+                    Destroy(oldModel);
                 }
                 GameObject.Instantiate(phase2, new Vector3(0, 0, 0), Quaternion.Euler(-90, 0, 150));
                 break;
             case 3:
 
-                if (destroy != null)
+                if (oldModel != null)
                 {
-                    Destroy(destroy);
+                    Destroy(oldModel);
                 }
                 GameObject.Instantiate(phase3, new Vector3(0, 0, 0), Quaternion.Euler(-90, 0, 150));
                 break;
             case 4:
 
-                if (destroy != null)
+                if (oldModel != null)
                 {
-                    Destroy(destroy);
+                    Destroy(oldModel);
                 }
                 GameObject.Instantiate(phase4, new Vector3(0, 0, 0), Quaternion.Euler(-90, 0, 150));
                 break;
