@@ -10,9 +10,9 @@ namespace UnityEngine
     {
         public string name;
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            var g = (GameObject)original;
+            var g = original as GameObject;
             var copy = new GameObject(g.name + "(Clone)") { tag = g.tag };
             copy.transform.SetPositionAndRotation(position, rotation);
             foreach (var c in g.components)
@@ -22,7 +22,7 @@ namespace UnityEngine
                 copy.components.Add(b);
             }
             Scene.objects.Add(copy);
-            return copy;
+            return copy as T;
         }
 
         public static void Destroy(Object obj)

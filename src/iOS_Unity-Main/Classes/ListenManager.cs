@@ -31,7 +31,7 @@ public class ListenManager : MonoBehaviour
         {
             // フラワー(1)
             case 1:
-                ob = (GameObject)GameObject.Instantiate(summon1, new Vector3(0,0,0) , Quaternion.Euler(-90, 0, 150));
+                ob = GameObject.Instantiate(summon1, new Vector3(0,0,0) , Quaternion.Euler(-90, 0, 150));
                 ob.SendMessage("SetCurrentModel", $"{phase}");
                 maxPhase = 4;
                 break;
